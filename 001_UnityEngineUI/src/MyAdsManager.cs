@@ -15,6 +15,9 @@ namespace UnityEngine.UI
 	}
 	public partial class MyAdsManager : MonoBehaviour
 	{
+		private Action<eMyAdsTypes, bool> callback;
+		private static MyAdsManager instance;
+
 		/// <summary>
 		/// Replaces any earlier callback, so only one listener is kept.
 		/// </summary>

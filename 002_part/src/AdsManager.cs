@@ -129,7 +129,9 @@ public class AdsManager : MonoBehaviour
 
     public void showCustomAd()
     {
-  
+        prepareAd();
+        blockAd.enabled = true;
+        CanvSwitch.Instance.switch_page_go_fast(99, 38);
     }
 
     /// <summary>
@@ -206,7 +208,7 @@ public class AdsManager : MonoBehaviour
         }
 
         if (MyAdsManager.Instance.IsAdsAvailable(
-            eMyAdsTypes.Reward,
+            eMyAdsTypes.REWARD_VIDEO,
             adkey))
         {
             // The callback is set before ShowAds so OnAdsResult can route the result to the
@@ -214,7 +216,7 @@ public class AdsManager : MonoBehaviour
             adsCallback = HandleShowRewardedResult;
             MyAdsManager.Instance.SetCallback(this.OnAdsResult);
             MyAdsManager.Instance.ShowAds(
-            eMyAdsTypes.Reward,
+            eMyAdsTypes.REWARD_VIDEO,
             adkey);
                     
         }
@@ -276,13 +278,13 @@ public class AdsManager : MonoBehaviour
     public void showAds()
     {
         if (MyAdsManager.Instance.IsAdsAvailable(
-            eMyAdsTypes.Reward,
+            eMyAdsTypes.REWARD_VIDEO,
             "RESERVED"))
         {
             adsCallback = HandleShowResult;
             MyAdsManager.Instance.SetCallback(this.OnAdsResult);
             MyAdsManager.Instance.ShowAds(
-            eMyAdsTypes.Reward,
+            eMyAdsTypes.REWARD_VIDEO,
             "RESERVED");
         }
         
@@ -357,7 +359,7 @@ public class AdsManager : MonoBehaviour
 	public void OnAdsResult(eMyAdsTypes adsType, bool ret) {
 		// Only reward results are handled; a null callback is dropped and the callback is cleared
 		// so one result fires it only once.
-		if (adsType != eMyAdsTypes.Reward)
+		if (adsType != eMyAdsTypes.REWARD_VIDEO)
 			return;
 
 		if (adsCallback!=null)

@@ -1134,7 +1134,7 @@ public class MenuGame : MonoBehaviour
 
     public void AppQuitWindow()
     {
-        MyAdsManager.Instance.ShowAds(eMyAdsTypes.Interstitial, "intervalexitgame");
+        MyAdsManager.Instance.ShowAds(eMyAdsTypes.INTERSTITIAL, "intervalexitgame");
         
         // DEBUG
         Debug.Log("####################OnReturnButtonClicked");

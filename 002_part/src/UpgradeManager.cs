@@ -345,7 +345,7 @@ public class UpgradeManager : MonoBehaviour {
 		}
 		// The rewarded ad runs after every purchase, paid or free, since it sits outside the
 		// isFree branch.
-		MyAdsManager.Instance.ShowAds (eMyAdsTypes.Rewarded, "videolevelup");
+		MyAdsManager.Instance.ShowAds (eMyAdsTypes.REWARD_VIDEO, "videolevelup");
     }
 
 	/// <summary>
