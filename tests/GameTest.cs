@@ -16,6 +16,8 @@ public abstract class GameTest
     {
         Engine.Reset();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+        LocalizationSupport.UseSystemLanguage = false;
+        LocalizationSupport.CurrentLanguage = SystemLanguage.English;
     }
 
     /// <summary>Loads a scene and runs it for a second, past the menu's start page.</summary>
@@ -40,8 +42,20 @@ public abstract class GameTest
         throw new ArgumentException(name);
     }
 
+    /// <summary>Whether a page of the scene's canvas, the menu's or the level's, is shown.</summary>
     protected static bool Page(int page)
     {
-        return Field<GameObject[]>(CanvSwitch.Instance, "pages")[page].activeSelf;
+        CanvSwitch canvas = CanvSwitchGame.Instance ? CanvSwitchGame.Instance : CanvSwitch.Instance;
+        return Field<GameObject[]>(canvas, "pages")[page].activeSelf;
+    }
+
+    protected static bool Active(object owner, string field)
+    {
+        return Field<GameObject>(owner, field).activeSelf;
+    }
+
+    protected static string Gold
+    {
+        get { return SavingManager.getData(1, "gold"); }
     }
 }
