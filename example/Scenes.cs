@@ -95,7 +95,7 @@ public static class Scenes
     {
         AddBesides(go, type.Name, made, shown);
         if (key != type.Name) AddBesides(go, key, made, shown);
-        Component c = go.AddComponent(type);
+        Component c = Engine.Components.FirstOrDefault(had => had.gameObject == go && type.IsInstanceOfType(had)) ?? go.AddComponent(type);
         if (type.Assembly == typeof(MenuGame).Assembly) Fill(c, made, shown);
         return c;
     }
