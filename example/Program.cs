@@ -30,7 +30,14 @@ public static class Program
         {
             if (line.Trim().Length == 0) continue;
             Console.WriteLine("> " + line);
-            Do(line.Trim().Split(' ', 2));
+            try
+            {
+                Do(line.Trim().Split(' ', 2));
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("bad line: " + line + " (" + e.Message + ")");
+            }
             Engine.Run(1);
         }
     }
@@ -116,8 +123,10 @@ public static class Program
         if (value is LangText lang) return lang.GetComponent<Text>().text;
         if (value is Slider slider) return slider.value.ToString(CultureInfo.InvariantCulture);
         if (value is Button button) return button.interactable ? "interactable" : "locked";
+        if (value is AudioSource audio) return audio.isPlaying ? "playing" : "stopped";
         if (value is GameObject go) return go.activeSelf ? "active" : "inactive";
         if (value is GameObject[] all) return "active: " + string.Join(" ", Enumerable.Range(0, all.Length).Where(i => all[i].activeSelf));
+        if (value is Array array) return string.Join(" | ", array.Cast<object>().Select(Show));
         return value == null ? "null" : value.ToString();
     }
 }

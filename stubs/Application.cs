@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SystemLanguage { Chinese, English, French, German, Italian, Japanese, Russian, Spanish, Ukrainian, Unknown }
+    public enum SystemLanguage { Chinese, English, French, German, Russian, Spanish }
 
     public static class Application
     {
