@@ -30,8 +30,10 @@ public class TimerTests : GameTest
     [Fact]
     public void StarterPackExpires()
     {
-        StartedHoursAgo(24 - 30 / 3600.0);
+        StartedHoursAgo(24 - 90 / 3600.0);
         Load("menu");
+        Assert.True(Active(MenuGame.Instance, "obj_start"));
+        Wait(60);
         Assert.False(Active(MenuGame.Instance, "obj_start"));
         Assert.Equal("2", SavingManager.getData(6, "start_buy"));
         Assert.Equal(LocalizationSupport.GetString("Get_start3"), Field<ButtonTimer>(MenuGame.Instance, "timer_minutes").popup_text.text);
