@@ -70,37 +70,35 @@ public static class Scenes
     static void Build(Scene scene)
     {
         Type[] roots = scene.name == "menu" ? menu : scene.name == "intro" ? intro : level;
-        List<GameObject> made = new List<GameObject>();
         List<GameObject> shown = new List<GameObject>();
-        foreach (Type type in roots) Add(New(type.Name, made, shown, true), type, type.Name, made, shown);
+        foreach (Type type in roots) Add(New(type.Name, shown, true), type, type.Name, shown);
         foreach (GameObject go in shown) go.SetActive(true);
     }
 
-    static GameObject New(string name, List<GameObject> made, List<GameObject> shown, bool show)
+    static GameObject New(string name, List<GameObject> shown, bool show)
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);
-        made.Add(go);
         if (show) shown.Add(go);
         return go;
     }
 
-    static void AddBesides(GameObject go, string key, List<GameObject> made, List<GameObject> shown)
+    static void AddBesides(GameObject go, string key, List<GameObject> shown)
     {
         if (besides.ContainsKey(key))
-            foreach (Type beside in besides[key]) Add(go, beside, beside.Name, made, shown);
+            foreach (Type beside in besides[key]) Add(go, beside, beside.Name, shown);
     }
 
-    static Component Add(GameObject go, Type type, string key, List<GameObject> made, List<GameObject> shown)
+    static Component Add(GameObject go, Type type, string key, List<GameObject> shown)
     {
-        AddBesides(go, type.Name, made, shown);
-        if (key != type.Name) AddBesides(go, key, made, shown);
+        AddBesides(go, type.Name, shown);
+        if (key != type.Name) AddBesides(go, key, shown);
         Component c = Engine.Components.FirstOrDefault(had => had.gameObject == go && type.IsInstanceOfType(had)) ?? go.AddComponent(type);
-        if (type.Assembly == typeof(MenuGame).Assembly) Fill(c, made, shown);
+        if (type.Assembly == typeof(MenuGame).Assembly) Fill(c, shown);
         return c;
     }
 
-    static void Fill(Component c, List<GameObject> made, List<GameObject> shown)
+    static void Fill(Component c, List<GameObject> shown)
     {
         for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
         {
@@ -113,23 +111,23 @@ public static class Scenes
                 if (!typeof(UnityEngine.Object).IsAssignableFrom(type)) continue;
                 if (!f.FieldType.IsArray)
                 {
-                    f.SetValue(c, Make(type, f.Name, key, made, shown, show));
+                    f.SetValue(c, Make(type, f.Name, key, shown, show));
                     continue;
                 }
                 Array array = Array.CreateInstance(type, lengths.ContainsKey(key) ? lengths[key] : 1);
-                for (int i = 0; i < array.Length; i++) array.SetValue(Make(type, f.Name + i, key, made, shown, show), i);
+                for (int i = 0; i < array.Length; i++) array.SetValue(Make(type, f.Name + i, key, shown, show), i);
                 f.SetValue(c, array);
             }
         }
     }
 
-    static UnityEngine.Object Make(Type type, string name, string key, List<GameObject> made, List<GameObject> shown, bool show)
+    static UnityEngine.Object Make(Type type, string name, string key, List<GameObject> shown, bool show)
     {
         if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
         {
-            GameObject go = New(name, made, shown, show);
-            if (type != typeof(GameObject)) return Add(go, type, key, made, shown);
-            AddBesides(go, key, made, shown);
+            GameObject go = New(name, shown, show);
+            if (type != typeof(GameObject)) return Add(go, type, key, shown);
+            AddBesides(go, key, shown);
             return go;
         }
         return (UnityEngine.Object)Activator.CreateInstance(type);
