@@ -52,11 +52,11 @@ public static class Scenes
         ["MenuGame.try_for_free"] = new[] { typeof(Animator) }, ["MenuGame.try_for_free_upg"] = new[] { typeof(Animator) }
     };
 
-    // Objects the scene has switched off until the scripts show them.
+    // Objects, and components, the scene has switched off until the scripts turn them on.
     static readonly string[] hidden =
     {
         "CanvSwitch.pages", "CanvSwitchGame.pages", "MenuGame.try_for_free", "MenuGame.try_for_free_upg",
-        "MenuGame.player_enemy_color", "InfoPopup.popup", "UpdateStatus.owned"
+        "MenuGame.player_enemy_color", "InfoPopup.popup", "UpdateStatus.owned", "MenuGame.blockInput"
     };
 
     /// <summary>Has every scene that a script loads built here, then loads the first one.</summary>
@@ -111,7 +111,9 @@ public static class Scenes
                 if (!typeof(UnityEngine.Object).IsAssignableFrom(type)) continue;
                 if (!f.FieldType.IsArray)
                 {
-                    f.SetValue(c, Make(type, f.Name, key, shown, show));
+                    UnityEngine.Object made = Make(type, f.Name, key, shown, show || typeof(Behaviour).IsAssignableFrom(type));
+                    if (!show && made is Behaviour behaviour) behaviour.enabled = false;
+                    f.SetValue(c, made);
                     continue;
                 }
                 Array array = Array.CreateInstance(type, lengths.ContainsKey(key) ? lengths[key] : 1);

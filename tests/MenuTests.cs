@@ -235,6 +235,8 @@ public class MenuTests : GameTest
         CanvSwitch.Instance.switch_page_go_fast(99, 35);
         MenuGame.Instance.CancelAppQuit();
         Assert.False(Page(35));
+        Assert.True(Active(MenuGame.Instance, "eventSystem"));
+        Assert.False(Field<MeshCollider>(MenuGame.Instance, "blockInput").enabled);
 
         bool quit = false;
         Action quitting = () => quit = true;

@@ -1134,6 +1134,8 @@ public class MenuGame : MonoBehaviour
 
     public void AppQuitWindow()
     {
+        boolEvent = eventSystem.activeSelf;
+        boolBlockImg = blockInput.enabled;
         MyAdsManager.Instance.ShowAds(eMyAdsTypes.INTERSTITIAL, "intervalexitgame");
         
         // DEBUG
