@@ -110,9 +110,7 @@ public static class Program
     static FieldInfo Find(string name, out object owner)
     {
         owner = Component(name);
-        FieldInfo field = null;
-        for (Type t = owner == null ? null : owner.GetType(); t != null && field == null; t = t.BaseType)
-            field = t.GetField(name.Substring(name.IndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        FieldInfo field = owner == null ? null : Scenes.Field(owner.GetType(), name.Substring(name.IndexOf('.') + 1));
         if (field == null) Console.WriteLine("no such field: " + name);
         return field;
     }

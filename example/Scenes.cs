@@ -75,6 +75,15 @@ public static class Scenes
         foreach (GameObject go in shown) go.SetActive(true);
     }
 
+    /// <summary>A field of the type or of a base type, private ones too, or null.</summary>
+    public static FieldInfo Field(Type type, string name)
+    {
+        FieldInfo field = null;
+        for (Type t = type; t != null && field == null; t = t.BaseType)
+            field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        return field;
+    }
+
     static GameObject New(string name, List<GameObject> shown, bool show)
     {
         GameObject go = new GameObject(name);

@@ -34,12 +34,9 @@ public abstract class GameTest
 
     protected static T Field<T>(object owner, string name)
     {
-        for (Type t = owner.GetType(); t != null; t = t.BaseType)
-        {
-            System.Reflection.FieldInfo f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            if (f != null) return (T)f.GetValue(owner);
-        }
-        throw new ArgumentException(name);
+        System.Reflection.FieldInfo f = Scenes.Field(owner.GetType(), name);
+        if (f == null) throw new ArgumentException(name);
+        return (T)f.GetValue(owner);
     }
 
     /// <summary>Whether a page of the scene's canvas, the menu's or the level's, is shown.</summary>
