@@ -36,6 +36,9 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
+        /// <summary>The stand-in holds no assets, so every object is in the loaded scene.</summary>
+        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
+
         public GameObject(string name)
         {
             this.name = name;

@@ -94,7 +94,7 @@ public class AdsTests : GameTest
         Assert.True(ads == null);
     }
 
-    // Checkpoint: a rewarded video continues from the checkpoint; with none loaded, play resumes.
+    // Checkpoint: a rewarded video continues from the checkpoint; when it fails or none is loaded, play resumes.
     [Fact]
     public void CheckpointContinuesAfterTheVideo()
     {
@@ -111,6 +111,11 @@ public class AdsTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.True(AudioManager.Instance.music.isPlaying);
         Assert.Equal(42, AudioManager.Instance.music.time);
+
+        AdsManager.Instance.tryAds(AdsManager.rewardAdsType.adsCheckpoint);
+        MyAdsManager.Instance.OnAdsRejected("0");
+        Assert.False(Page(12));
+        Assert.True(Active(MenuInGame.Instance, "eventSystem"));
 
         AndroidJavaClass.adsFill = false;
         AudioManager.Instance.music.Stop();

@@ -233,8 +233,8 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// OnAdsResult only reports Finished or Failed, so Failed ends without a reward or UI change;
-    /// for checkpoint the overlay then stays up.
+    /// OnAdsResult only reports Finished or Failed. Failed pays no reward; for checkpoint it
+    /// takes down the page 12 overlay and gives input back, as when no ad is available.
     /// </summary>
     private void HandleShowRewardedResult(ShowResult result)
     {
@@ -268,6 +268,13 @@ public class AdsManager : MonoBehaviour
                         MenuGame.Instance.adsFinishMainMenu();
                     }
 
+                }
+                break;
+            case ShowResult.Failed:
+                if (currentRewardAdsType == rewardAdsType.adsCheckpoint)
+                {
+                    MenuInGame.Instance.setupEvent(true);
+                    CanvSwitchGame.Instance.switch_page_go_fast(12, 99);
                 }
                 break;
         }

@@ -89,9 +89,10 @@ public class LocalizationSupport : MonoBehaviour {
         // Get all texts in game, that needs to be replaced
         Text[] texts = Resources.FindObjectsOfTypeAll<Text>();
         // FindObjectsOfTypeAll also returns inactive objects and Text components on assets such as
-        // prefabs, so those get rewritten too. A label is replaced only when its whole text equals
-        // a key, for example "Back" becomes "返回". After that it no longer matches a key.
+        // prefabs; those are in no scene and are skipped. A label is replaced only when its whole
+        // text equals a key, for example "Back" becomes "返回". After that it no longer matches a key.
         foreach (Text text in texts) {
+            if (!text.gameObject.scene.IsValid()) { continue; }
             // Ignore missing strings
             if (!strings.ContainsKey(text.text)) { continue; }
             // Update text to localized
@@ -103,9 +104,6 @@ public class LocalizationSupport : MonoBehaviour {
     /// Loads all strings from XML file
     /// </summary>
     public static void LoadStrings () {
-        // This overwrites the path on every load, so a value set through StringsXMLPath is never
-        // used here.
-        stringsXMLPath = "English"; //значит, название текстового файла.
         // Get XML file
         TextAsset stringsXMLFile = (TextAsset)Resources.Load(stringsXMLPath);
         // Initialize XML loader
@@ -133,12 +131,12 @@ public class LocalizationSupport : MonoBehaviour {
         images = new Dictionary<string, string>();
         // Iterate all string nodes
         foreach (XmlNode node in strings_node.ChildNodes) {
-            // Every child of the language node must be an element with an id attribute. A child
-            // without one, or a non-element child such as an XML comment, throws here and aborts
-            // the load.
+            // A child that is not an element with an id attribute, such as an XML comment, is
+            // skipped.
+            if (node.Attributes == null || node.Attributes["id"] == null) { continue; }
             string id = node.Attributes["id"].Value;
             // Check for duplicate nodes
-            if (strings.ContainsKey(id)) { Debug.LogError("Localization Support: Duplicate string found: " + id); continue; }
+            if ((node.LocalName == "image" ? images : strings).ContainsKey(id)) { Debug.LogError("Localization Support: Duplicate string found: " + id); continue; }
             // Switch to correct Dictionary
             switch (node.LocalName) {
                 // Children with any tag name other than "string" or "image" are skipped silently.

@@ -26,6 +26,7 @@ public class MenuGame : MonoBehaviour
     private Animator try_for_free_upg_anim;
     [SerializeField] private RuntimeAnimatorController animContHighlight;
     private RuntimeAnimatorController animContNormal;
+    private RuntimeAnimatorController animContNormalUpg;
     [SerializeField] Animator but_improve;
     [SerializeField] private Animator but_upgrade;
 
@@ -129,7 +130,7 @@ public class MenuGame : MonoBehaviour
                     if (x_driver == "1" && x_spr_rot == "1" && x_strong_sp == "1" && x_super_st == "1")
                     {
                         try_for_free_upg.SetActive(true);
-                        animContNormal = but_upgrade.runtimeAnimatorController;
+                        animContNormalUpg = but_upgrade.runtimeAnimatorController;
                         but_upgrade.runtimeAnimatorController = animContHighlight;
                     }
                 }
@@ -267,7 +268,7 @@ public class MenuGame : MonoBehaviour
     public void hideTryForFreeUpg()
     {
         try_for_free_upg_anim.SetTrigger("hide");
-        but_upgrade.runtimeAnimatorController = animContNormal;
+        but_upgrade.runtimeAnimatorController = animContNormalUpg;
     }
 
     private void start_page()

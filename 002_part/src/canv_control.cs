@@ -25,6 +25,7 @@ public class canv_control : MonoBehaviour {
     public void showControls()
     {
         anim.enabled = true;
+        anim_but1.Play("unselected");
         anim_but2.Play("selected");
         but1.interactable = true;
         but2.interactable = false;
