@@ -6,7 +6,7 @@ using Xunit;
 
 public class AdsTests : GameTest
 {
-    // Job 7: a rewarded video in the menu gives 1000 gold and locks the button for 30 s.
+    // A rewarded video in the menu gives 1000 gold and locks the button for 30 s.
     [Fact]
     public void MainMenuVideoPaysAndLocksTheButton()
     {
@@ -38,7 +38,7 @@ public class AdsTests : GameTest
         Assert.Equal("Upg_2", SavingManager.getData(1, "pop_h"));
     }
 
-    // Job 8: reply shows an interstitial once ad_win reaches 4, pays, shows page 11, then restarts.
+    // Reply shows an interstitial once ad_win reaches 4, pays, shows page 11, then restarts.
     [Fact]
     public void ReplyShowsAnInterstitialThenRestarts()
     {
@@ -126,7 +126,7 @@ public class AdsTests : GameTest
         Assert.False(AudioManager.Instance.music.isPlaying);
     }
 
-    // Job 9: the own promo opens the link of the player's language.
+    // The own promo opens the link of the player's language.
     [Fact]
     public void CustomAdOpensTheLinkByLanguage()
     {
@@ -154,7 +154,7 @@ public class AdsTests : GameTest
         Assert.Equal(new[] { AdsManager.custAd_en, AdsManager.custAd_rus }, Application.openedURLs);
     }
 
-    // Job 10: the bridge reports each ad's result to the one callback it keeps.
+    // The bridge reports each ad's result to the one callback it keeps.
     [Fact]
     public void AdBridgeReportsResults()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class AudioTests : GameTest
 {
-    // Job 19: volumes come from the settings; the training level's music plays at 0.25.
+    // Volumes come from the settings; the training level's music plays at 0.25.
     [Fact]
     public void VolumesFollowSettingsAndLevel()
     {

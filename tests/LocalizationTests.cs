@@ -8,7 +8,7 @@ public class LocalizationTests : GameTest
 {
     static readonly string file = Path.Combine(AppContext.BaseDirectory, "Resources", "English.xml");
 
-    // Job 18: labels whose text is an id are replaced; strings follow the chosen language.
+    // Labels whose text is an id are replaced; strings follow the chosen language.
     [Fact]
     public void StringsFollowTheLanguage()
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    // Job 1: the menu starts from the saved settings and offers, on the title page.
+    // The menu starts from the saved settings and offers, on the title page.
     [Fact]
     public void MenuStartsFromSettingsAndOffers()
     {
@@ -58,7 +58,7 @@ public class MenuTests : GameTest
         Assert.Equal("1", SavingManager.getData(6, "vip_buy"));
     }
 
-    // Job 2: a new player goes to the training level with ball 27.
+    // A new player goes to the training level with ball 27.
     [Fact]
     public void StartGameTakesANewPlayerToTraining()
     {
@@ -109,7 +109,7 @@ public class MenuTests : GameTest
         Assert.Equal(LocalizationSupport.GetString("goal1"), Field<Text[]>(GoalsManager.Instance, "goal_text")[0].text);
     }
 
-    // Job 3: a level loads from the map; level 0 and special mode play with ball 27.
+    // A level loads from the map; level 0 and special mode play with ball 27.
     [Fact]
     public void LoadStartsTheLevel()
     {
@@ -125,7 +125,7 @@ public class MenuTests : GameTest
         Assert.Equal("27", SavingManager.getData(6, "pl_ball1"));
     }
 
-    // Job 4: each menu page opens and closes, input blocked for 0.6 s, the map hidden and shown.
+    // Each menu page opens and closes, input blocked for 0.6 s, the map hidden and shown.
     [Theory]
     [InlineData("showGoals", "hideGoals", 8)]
     [InlineData("showUpgrade", "hideUpgrade", 3)]
@@ -167,7 +167,7 @@ public class MenuTests : GameTest
         Assert.True(Page(1));
     }
 
-    // Job 11: volumes, quality, vision and control are saved and applied.
+    // Volumes, quality, vision and control are saved and applied.
     [Fact]
     public void SettingsAreSavedAndApplied()
     {
@@ -190,7 +190,7 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { true, false }, Field<Button[]>(SettingsSelection.Instance, "control").Select(b => b.interactable));
     }
 
-    // Job 12: following pays the prize once and hides the label.
+    // Following pays the prize once and hides the label.
     [Fact]
     public void FollowUsPaysOnce()
     {
@@ -205,7 +205,7 @@ public class MenuTests : GameTest
         Assert.False(Active(MenuGame.Instance, "followUsRus_text"));
     }
 
-    // Job 13: a good review opens the store page, a bad one a mail; both close the window.
+    // A good review opens the store page, a bad one a mail; both close the window.
     [Fact]
     public void GameReviewOpensStoreOrMail()
     {
@@ -221,7 +221,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("gameReview"));
     }
 
-    // Job 14: Escape shows an interstitial and calls the native back; AppQuit saves and quits.
+    // Escape shows an interstitial and calls the native back; AppQuit saves and quits.
     [Fact]
     public void EscapeAndQuit()
     {
@@ -248,7 +248,7 @@ public class MenuTests : GameTest
         Assert.Contains("gold=\"77\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "SaveData.xml")));
     }
 
-    // Job 15: the cloud page opens when signed in, else after signing in; a refusal leaves it shut.
+    // The cloud page opens when signed in, else after signing in; a refusal leaves it shut.
     [Fact]
     public void CloudSaveNeedsSignIn()
     {
@@ -268,7 +268,7 @@ public class MenuTests : GameTest
         Assert.True(Page(2));
     }
 
-    // Job 16: the developer's gift.
+    // The developer's gift.
     [Fact]
     public void DevNoteGivesGold()
     {

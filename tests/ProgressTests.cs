@@ -4,7 +4,7 @@ using Xunit;
 
 public class ProgressTests : GameTest
 {
-    // Job 23: what is saved is read back by a fresh load of the data folder.
+    // What is saved is read back by a fresh load of the data folder.
     [Fact]
     public void SavedValuesAreReadBackByAFreshLoad()
     {

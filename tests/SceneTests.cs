@@ -8,7 +8,7 @@ using Xunit;
 
 public class SceneTests : GameTest
 {
-    // Job 20: the intro runs its 17 steps, switching cameras, then saves first = 2 and loads training.
+    // The intro runs its 17 steps, switching cameras, then saves first = 2 and loads training.
     [Fact]
     public void IntroRunsItsStepsThenLoadsTraining()
     {
@@ -34,7 +34,7 @@ public class SceneTests : GameTest
         Assert.Contains("first=\"2\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "SaveData.xml")));
     }
 
-    // Job 21: the training view's animations, music, rocks and panels.
+    // The training view's animations, music, rocks and panels.
     [Fact]
     public void TrainingViewDrivesItsPanels()
     {
@@ -72,7 +72,7 @@ public class SceneTests : GameTest
         Assert.False(skip.GetComponent<AnimDisable>().animChild[0].enabled);
     }
 
-    // Job 22: the controls panel selects one of two buttons.
+    // The controls panel selects one of two buttons.
     [Fact]
     public void ControlsPanelSelectsAButton()
     {

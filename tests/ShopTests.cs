@@ -11,7 +11,7 @@ public class ShopTests : GameTest
         return Field<Text>(UpgradePopup.Instance, field).text;
     }
 
-    // Job 5: a paid upgrade spends its price, raises the stat and closes the popup.
+    // A paid upgrade spends its price, raises the stat and closes the popup.
     [Fact]
     public void PaidUpgradeRaisesTheStat()
     {
@@ -132,7 +132,7 @@ public class ShopTests : GameTest
         Assert.Equal("0", SavingManager.getData(28, "x_abil"));
     }
 
-    // Job 6: the store's answers, from a purchase started by its button.
+    // The store's answers, from a purchase started by its button.
     [Fact]
     public void StorePurchasesGrantTheirItems()
     {

@@ -11,7 +11,7 @@ public class TimerTests : GameTest
         PlayerPrefs.SetString("startPackageTime", DateTime.Now.AddHours(-hours).ToString());
     }
 
-    // Job 17: the starter pack's countdown shows the hours and minutes left of its 24 h.
+    // The starter pack's countdown shows the hours and minutes left of its 24 h.
     [Fact]
     public void StarterPackCountsDown()
     {
