@@ -81,9 +81,9 @@ public class Anim_Start_Control : MonoBehaviour {
     }
 
     //canv
-    public void updateCanvText(string new_next)
+    public void updateCanvText(string new_id)
     {
-        lang_text.updateString(new_next);
+        lang_text.updateString(new_id);
         lang_text.SetText();
     }
 

@@ -1141,9 +1141,9 @@ public class MenuGame : MonoBehaviour
         
         // DEBUG
         Debug.Log("####################OnReturnButtonClicked");
-        using (AndroidJavaClass class_ = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            class_.CallStatic("onReturnButtonClicked");
+            javaClass.CallStatic("onReturnButtonClicked");
         }
     }
 

@@ -82,28 +82,27 @@ public class UpgradeManager : MonoBehaviour {
 			but4.interactable = false;
 		}
 		// The ability level is stored per selected ball, unlike the four shared stats above.
-		int q1 = intParse.ParseFast(SavingManager.getData (6, "pl_ball1"));
+		int ball_id = intParse.ParseFast(SavingManager.getData (6, "pl_ball1"));
 		// The ability caps at 4, compared as the exact string "4". Unlike the stat buttons, this
 		// one is re-enabled whenever the level is below the cap, because switching balls can lower
 		// it.
-		if (SavingManager.getData (q1, "x_abil") == "4") {
+		if (SavingManager.getData (ball_id, "x_abil") == "4") {
 			but5.interactable = false;
 		} else {
 			but5.interactable = true;
 		}
 		// Ability level as a percentage of 4; e.g. level 1 shows 25%.
-		float abil_upd = float.Parse(SavingManager.getData (q1, "x_abil")) * 100f/4f;
-		ability_power.value = abil_upd;
+		ability_power.value = float.Parse(SavingManager.getData (ball_id, "x_abil")) * 100f/4f;
 		ability_power_lvl.text = ability_power.value + "%";
 		// Balls 28, 29 and 30 each have their own ability label and icon; any other id falls back
 		// to the fourth sprite, so sprites needs at least four entries.
-		if (q1 == 28) {
+		if (ball_id == 28) {
 			abil_text.updateString ("Protection_time");
 			abil_icon.sprite = sprites [0];
-		} else if (q1 == 29) {
+		} else if (ball_id == 29) {
 			abil_text.updateString ("Jump_force");
 			abil_icon.sprite = sprites [1];
-		} else if (q1 == 30) {
+		} else if (ball_id == 30) {
 			abil_text.updateString ("Acceleration_force");
 			abil_icon.sprite = sprites [2];
 		} else {
